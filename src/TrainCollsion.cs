@@ -99,9 +99,8 @@ public class TrainCollsion : MonoBehaviour
     }
     IEnumerator Levelfailedpopup()
     {
-        // Failure is reported at once; the wait after it delays nothing.
-        traincontroller.levelFailed();
         yield return new WaitForSeconds(1);
+        traincontroller.levelFailed();
     }
 
 
