@@ -9,7 +9,7 @@ var level = new Level();
 foreach (var value in new[] { 0.5f, 0.01f })
 {
     level.Slider.value = value;
-    level.Engine.GetComponent<Rigidbody>().velocity = new Vector3(value * 21, 0, 0);
+    level.SetVelocity(value * 21);
     level.Play(0.25f);
     var sound = level.Engine.GetComponent<AudioSource>();
     Console.WriteLine($"slider {value}: engine x {level.Engine.transform.position.x}, sound volume {sound.volume}, pitch {sound.pitch}");
@@ -31,11 +31,11 @@ level.Play(1);
 Console.WriteLine($"2 s later: {level.Crash()}");
 
 level = new Level();
-level.Engine.SendMessage("OnTriggerEnter", level.Parking.GetComponent<Collider>());
-level.Engine.GetComponent<Rigidbody>().velocity = new Vector3(5, 0, 0);
+level.Enter(level.Parking);
+level.SetVelocity(5);
 level.Play(0.25f);
 Console.WriteLine($"in the parking area at 5: level complete {level.Complete.activeSelf}");
-level.Engine.GetComponent<Rigidbody>().velocity = new Vector3(0.05f, 0, 0);
+level.SetVelocity(0.05f);
 level.Play(0.25f);
 Console.WriteLine($"in the parking area at 0.05: level complete {level.Complete.activeSelf}");
 
@@ -87,6 +87,13 @@ public class Level
     {
         for (float t = 0; t < seconds; t += 0.25f) Host.Frame(0.25f);
     }
+
+    public void SetVelocity(float x) => Engine.GetComponent<Rigidbody>().velocity = new Vector3(x, 0, 0);
+
+    /// <summary>
+    /// The engine enters the object's trigger collider, as physics would report it.
+    /// </summary>
+    public void Enter(GameObject trigger) => Engine.SendMessage("OnTriggerEnter", trigger.GetComponent<Collider>());
 
     /// <summary>
     /// The engine touches the object, as physics would report it.

@@ -7,8 +7,6 @@ public class JobTests
 {
     readonly Level level = new Level();
 
-    void SetVelocity(float x) => level.Engine.GetComponent<Rigidbody>().velocity = new Vector3(x, 0, 0);
-
     bool On(GameObject track) => track.GetComponent<Collider>().enabled;
 
     [Fact]
@@ -26,7 +24,7 @@ public class JobTests
     [Fact]
     public void EngineSoundLoopsAtTheSavedVolumeAndPitchFollowsTheSpeed()
     {
-        SetVelocity(10.5f);
+        level.SetVelocity(10.5f);
         level.Play(0.25f);
         var sound = level.Engine.GetComponent<AudioSource>();
         Assert.True(sound.isPlaying);
@@ -79,12 +77,12 @@ public class JobTests
     [Fact]
     public void StoppingInTheParkingAreaCompletesTheLevelOnce()
     {
-        level.Engine.SendMessage("OnTriggerEnter", level.Parking.GetComponent<Collider>());
+        level.Enter(level.Parking);
         level.Play(0.25f);
         Assert.True(level.Complete.activeSelf);
 
         level.Complete.SetActive(false);
-        level.Engine.SendMessage("OnTriggerEnter", level.Parking.GetComponent<Collider>());
+        level.Enter(level.Parking);
         level.Play(0.25f);
         Assert.False(level.Complete.activeSelf);
     }
@@ -93,14 +91,14 @@ public class JobTests
     public void OtherTagsAndAFastTrainChangeNothing()
     {
         level.Touch(level.Parking, new Vector3(0, 0, 0));
-        level.Engine.SendMessage("OnTriggerEnter", level.LeftTracks[0].GetComponent<Collider>());
+        level.Enter(level.LeftTracks[0]);
         level.Play(2);
         Assert.Equal("Left_track", level.LeftTracks[0].tag);
         Assert.False(GameObject.Find("explosion_asteroid(Clone)"));
         Assert.False(level.Failed.activeSelf || level.Complete.activeSelf);
 
-        SetVelocity(5);
-        level.Engine.SendMessage("OnTriggerEnter", level.Parking.GetComponent<Collider>());
+        level.SetVelocity(5);
+        level.Enter(level.Parking);
         level.Play(0.25f);
         Assert.False(level.Complete.activeSelf);
     }
