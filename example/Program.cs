@@ -16,12 +16,12 @@ foreach (var value in new[] { 0.5f, 0.01f })
 }
 
 level.Changer.left();
-Console.WriteLine("after Left, colliders on: " + level.CollidersOn());
+Console.WriteLine("after Left, colliders on: " + level.Tracks(Level.On));
 level.Changer.right();
-Console.WriteLine("after Right, colliders on: " + level.CollidersOn());
+Console.WriteLine("after Right, colliders on: " + level.Tracks(Level.On));
 
 level.Touch(level.LeftTracks[0]);
-Console.WriteLine($"after touching {level.LeftTracks[0].name}: untagged {level.Untagged()}; nearest now {level.Changer.FindClosestLefttrack().name}, {level.Changer.FindClosestRighttrack().name}");
+Console.WriteLine($"after touching {level.LeftTracks[0].name}: untagged {level.Tracks(t => t.tag == "Untagged")}; nearest now {level.Changer.FindClosestLefttrack().name}, {level.Changer.FindClosestRighttrack().name}");
 
 level.Touch(level.Obstacle, new Vector3(20, 0, 0), new Vector3(20, 1, 0));
 Console.WriteLine($"crash: {level.Crash()}");
@@ -104,13 +104,14 @@ public class Level
         Engine.SendMessage("OnCollisionEnter", new Collision { gameObject = other, contacts = contacts });
     }
 
-    public string CollidersOn() => string.Join(", ", Array.FindAll(Tracks(), t => t.GetComponent<Collider>().enabled).Select(t => t.name));
+    public static bool On(GameObject track) => track.GetComponent<Collider>().enabled;
 
-    public string Untagged() => string.Join(", ", Array.FindAll(Tracks(), t => t.tag == "Untagged").Select(t => t.name));
+    /// <summary>
+    /// The names of the tracks that match, left then right.
+    /// </summary>
+    public string Tracks(Func<GameObject, bool> which) => string.Join(", ", LeftTracks.Concat(RightTracks).Where(which).Select(t => t.name));
 
     public string Crash() => $"explosion {(bool)GameObject.Find("explosion_asteroid(Clone)")}, flash {Flash.GetComponent<UnityEngine.UI.Image>().enabled}, level failed {Failed.activeSelf}";
-
-    GameObject[] Tracks() => LeftTracks.Concat(RightTracks).ToArray();
 
     static GameObject Panel(string name)
     {

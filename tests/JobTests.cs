@@ -7,8 +7,6 @@ public class JobTests
 {
     readonly Level level = new Level();
 
-    bool On(GameObject track) => track.GetComponent<Collider>().enabled;
-
     [Fact]
     public void SliderTimesFiveIsTheSpeedAndTheEngineRunsAtTwiceIt()
     {
@@ -37,13 +35,13 @@ public class JobTests
     public void LeftAndRightSwitchOnlyTheNearestPair()
     {
         level.Changer.right();
-        Assert.False(On(level.LeftTracks[0]));
-        Assert.True(On(level.RightTracks[0]));
+        Assert.False(Level.On(level.LeftTracks[0]));
+        Assert.True(Level.On(level.RightTracks[0]));
 
         level.Changer.left();
-        Assert.True(On(level.LeftTracks[0]));
-        Assert.False(On(level.RightTracks[0]));
-        Assert.True(On(level.LeftTracks[1]) && On(level.RightTracks[1]));
+        Assert.True(Level.On(level.LeftTracks[0]));
+        Assert.False(Level.On(level.RightTracks[0]));
+        Assert.True(Level.On(level.LeftTracks[1]) && Level.On(level.RightTracks[1]));
     }
 
     [Fact]
