@@ -66,10 +66,8 @@ public class TrainCollsion : MonoBehaviour
                 // Only one explosion per crash, however many contact points there are.
                 if (!ispartical)
                 {
-                    Instantiate(partical_prefab, contact.point, Quaternion.identity);
-                    // Finds the spawned explosion by its clone name so killSelf can destroy it
-                    // after 2 seconds.
-                    particalobject = GameObject.Find("explosion_asteroid(Clone)");
+                    // Keeps the spawned explosion so killSelf can destroy it after 2 seconds.
+                    particalobject = Instantiate(partical_prefab, contact.point, Quaternion.identity);
                     killSelf(2);
                     ispartical = true;
                 }
@@ -112,7 +110,8 @@ public class TrainCollsion : MonoBehaviour
 
     public IEnumerator killNow(float timeKill)
     {
+        GameObject explosion = particalobject;
         yield return new WaitForSeconds(timeKill);
-        Destroy(particalobject);
+        Destroy(explosion);
     }
 }

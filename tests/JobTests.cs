@@ -70,6 +70,15 @@ public class JobTests
         Assert.True(GameObject.Find("explosion_asteroid(Clone)"));
         level.Play(0.5f);
         Assert.False(GameObject.Find("explosion_asteroid(Clone)"));
+
+        // A second crash within two seconds: each explosion goes two seconds after its own crash.
+        level.Touch(level.Obstacle, new Vector3(20, 0, 0));
+        level.Play(1);
+        level.Touch(level.Obstacle, new Vector3(20, 0, 0));
+        level.Play(1);
+        Assert.True(GameObject.Find("explosion_asteroid(Clone)"));
+        level.Play(1);
+        Assert.False(GameObject.Find("explosion_asteroid(Clone)"));
     }
 
     [Fact]
