@@ -5,7 +5,7 @@ public class ParkingTrigger : MonoBehaviour
 
     public bool IsinnerCollider;
     public GameObject PlayerCar;
-    CarGameplay parking;
+    CarGameplay gamePlay;
 
     // Start is called before the first frame update
     void Start()

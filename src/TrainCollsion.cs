@@ -10,7 +10,7 @@ public class TrainCollsion : MonoBehaviour
     GameObject particalobject;
     public Transform COM;
     bool ispartical;
-    CarGameplay traincontroller;
+    CarGameplay gamePlay;
     bool parked = false;
     private bool parkingTrig = false;
 
@@ -20,10 +20,10 @@ public class TrainCollsion : MonoBehaviour
         parkingTrig = false;
         parked = false;
         ispartical = false;
-        traincontroller = (CarGameplay)GameObject.FindObjectOfType(typeof(CarGameplay));
+        gamePlay = (CarGameplay)GameObject.FindObjectOfType(typeof(CarGameplay));
 
         // The crash flash is the first child of the game screen panel and starts hidden.
-        collisionsprite = traincontroller.GameScreen_Panel.transform.GetChild(0).gameObject;
+        collisionsprite = gamePlay.GameScreen_Panel.transform.GetChild(0).gameObject;
         collisionsprite.GetComponent<Image>().enabled = false;
 
         // Fixes the centre of mass 0.4 units up the local Y axis instead of the collider-derived
@@ -40,7 +40,7 @@ public class TrainCollsion : MonoBehaviour
             parkingTrig = false;
             parked = true;
 
-            traincontroller.LeveComplete();
+            gamePlay.LeveComplete();
 
         }
     }
@@ -98,7 +98,7 @@ public class TrainCollsion : MonoBehaviour
     IEnumerator Levelfailedpopup()
     {
         yield return new WaitForSeconds(1);
-        traincontroller.levelFailed();
+        gamePlay.levelFailed();
     }
 
 
