@@ -4,7 +4,7 @@ public class removeTag : MonoBehaviour
 {
     GameObject closestLefttrack;
     GameObject closestRighttrack;
-    TrackChanger trackc;
+    TrackChanger trackChanger;
     /// <summary>
     /// Static so TrainSpeedControl can read the speed without holding a reference.
     /// </summary>
@@ -15,7 +15,7 @@ public class removeTag : MonoBehaviour
     void Start()
     {
 
-        trackc = (TrackChanger)FindObjectOfType(typeof(TrackChanger));
+        trackChanger = (TrackChanger)FindObjectOfType(typeof(TrackChanger));
     }
 
     // Update is called once per frame
@@ -42,8 +42,8 @@ public class removeTag : MonoBehaviour
 
 
             // Refreshes TrackChanger's cached nearest tracks after the tags change.
-            trackc.FindClosestLefttrack();
-            trackc.FindClosestRighttrack();
+            trackChanger.FindClosestLefttrack();
+            trackChanger.FindClosestRighttrack();
         }
     }
 
