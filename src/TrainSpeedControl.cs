@@ -5,7 +5,7 @@ public class TrainSpeedControl : MonoBehaviour
 {
     public GameObject SpeedSlider;
     Slider SpeedSliderval;
-    float Slider;
+    float sliderSpeed;
 
     float speed;
 
@@ -38,12 +38,12 @@ public class TrainSpeedControl : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Slider = SpeedSliderval.value * 5.0f;
+        sliderSpeed = SpeedSliderval.value * 5.0f;
         // Pitch follows the real speed: 21 units/s gives pitch 1, 10.5 gives 0.5.
         engineSoundSource.pitch = removeTag.engineSpeed / 21f;
 
         // Scaled values under 0.1 count as stopped.
-        if (Slider < 0.1)
+        if (sliderSpeed < 0.1)
         {
             speed = 0;
             for (int i = 0; i < gamePlay.Train.Length; i++)
@@ -56,7 +56,7 @@ public class TrainSpeedControl : MonoBehaviour
         else
         {
 
-            speed = Slider;
+            speed = sliderSpeed;
             for (int i = 0; i < gamePlay.Train.Length; i++)
             {
             }
